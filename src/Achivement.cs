@@ -1,0 +1,114 @@
+using UnityEngine;
+using Holoville.HOTween;
+
+/// <summary>
+/// Achievement popup. Taps are hit-tested by object name substring, so any collider whose name
+/// contains the text matches.
+/// </summary>
+public class Achivement : MonoBehaviour
+{
+	
+	public GameObject heartNormal;
+	public GameObject heartDim;
+	public GameObject coinsNormal;
+	public GameObject conisDim;
+	public GameObject progress_02;
+	public GameObject progress_02_dim;
+	public GameObject progress_03;
+	public GameObject progress_03_dim; 
+	public GameObject Popup;
+	public GameObject onoffPaner;
+	public GameObject alramImageOut;
+	public GameObject scrollBox;
+	private AnimatedAlpha popUpAlpha;
+	private AnimatedAlpha panneAlpha;
+	/// <summary>
+	/// Counts taps on the two items down to zero.
+	/// </summary>
+	private int alramTime = 2; //アイコンを消す
+	
+	private void Update()
+	{
+		popUpAlpha = Popup.GetComponent<AnimatedAlpha> ();
+		panneAlpha = onoffPaner.GetComponent<AnimatedAlpha> ();
+		//ボタンを押したとき
+				if(Input.GetMouseButtonDown(0))
+				{
+						Vector3 touchPosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+						RaycastHit2D hit = Physics2D.Raycast(touchPosition,touchPosition);
+
+						if(hit.collider != null)
+						{
+							if(hit.collider.gameObject.name.Contains("heart_btn"))
+							{
+						
+								heartNormal.SetActive(false);
+								heartDim.SetActive(true);
+					            progress_02.SetActive(false);
+								progress_02_dim.SetActive(true);
+								// Every tap decrements, including a repeat on the same item, so
+								// two taps on one item also reach zero.
+								alramTime--;
+							}
+							else if (hit.collider.gameObject.name.Contains("coins_btn"))
+							{
+				
+					            Debug.Log("coins");
+								conisDim.SetActive(true);
+								coinsNormal.SetActive(false);
+								progress_03.SetActive(false);
+								progress_03_dim.SetActive(true);
+								alramTime--;
+							}
+							else if (hit.collider.gameObject.name.Contains("Btn_back"))
+							{
+								scrollBox.SetActive(false);
+                                HOTween.To(panneAlpha, 
+									1.0f,
+										new TweenParms().Prop("alpha", 1.0f)
+										.Ease(EaseType.EaseInOutCubic));
+								
+								HOTween.To(popUpAlpha, 
+									0.5f,
+										new TweenParms().Prop("alpha", 0.0f)
+										.Ease(EaseType.EaseInOutCubic));
+								
+								// This runs after the 0.5s fade-out, so the popup is deactivated
+								// once it is already transparent.
+								Invoke ("PopupClose", 1.0f);
+                            }
+							else if (hit.collider.gameObject.name.Contains("menu04_achivement"))
+							{
+								scrollBox.SetActive(true);
+								Popup.SetActive(true);
+								
+								HOTween.To(popUpAlpha, 
+									0.8f,
+										new TweenParms().Prop("alpha", 1.0f)
+										.Ease(EaseType.EaseInOutCubic));
+			
+								HOTween.To(panneAlpha, 
+									0.6f,
+										new TweenParms().Prop("alpha", 0.0f)
+										.Ease(EaseType.EaseInOutCubic));			
+							}
+						}
+
+					// Below zero neither branch runs, so the alarm object is destroyed once.
+					if (alramTime == 1)
+					{
+						alramImageOut.GetComponent<UISprite>().spriteName = "achivement_alram_01@sprite";
+					}else if(alramTime == 0)
+						{
+							DestroyObject (alramImageOut);
+					}
+				}
+				
+	}
+		
+		
+	private void PopupClose()
+	{
+		Popup.SetActive(false);	
+		}
+}

@@ -1,0 +1,116 @@
+using UnityEngine;
+using Holoville.HOTween;
+
+/// <summary>
+/// Messages popup. Taps are hit-tested by object name substring, so any collider whose name
+/// contains the text matches.
+/// </summary>
+public class Messages : MonoBehaviour
+{
+	public GameObject heartDim;
+	public GameObject conisDim;
+	public GameObject heartNormal;
+	public GameObject coinsNormal;
+	public GameObject list01Dim;
+	public GameObject list01Normal;
+	public GameObject list02Dim;
+	public GameObject list02Normal;
+	public GameObject Popup;
+	public GameObject onoffPaner;
+	public GameObject alramImageIn;
+	public GameObject alramImageOut;
+	public GameObject scrollBox;
+
+	private AnimatedAlpha popUpAlpha;
+	private AnimatedAlpha panneAlpha;
+	
+	/// <summary>
+	/// Counts taps on the two messages down to zero.
+	/// </summary>
+	private int alramTime = 2;
+	private void Update()
+	{
+		popUpAlpha = Popup.GetComponent<AnimatedAlpha> ();
+		panneAlpha = onoffPaner.GetComponent<AnimatedAlpha> ();
+		if(Input.GetMouseButtonDown(0))
+		{
+		Vector3 touchPosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+		RaycastHit2D hit = Physics2D.Raycast(touchPosition,touchPosition);
+		
+		if(hit.collider != null)
+		{
+			if(hit.collider.gameObject.name.Contains("heart_normal"))
+			{
+						
+					heartNormal.SetActive(false);
+					heartDim.SetActive(true);
+					list01Normal.SetActive(false);
+					list01Dim.SetActive(true);
+					// Every tap decrements, including a repeat on the same item, so two taps on
+					// one message also reach zero.
+					alramTime--;
+			}else
+					if (hit.collider.gameObject.name.Contains("conis_normal"))
+					{
+							conisDim.SetActive(true);
+							coinsNormal.SetActive(false);
+							list02Dim.SetActive(true);
+							list02Normal.SetActive(false);
+							alramTime--;
+
+					}else
+						if (hit.collider.gameObject.name.Contains("button_back"))
+						{
+								scrollBox.SetActive(false);
+								HOTween.To(panneAlpha, 
+									1.0f,
+										new TweenParms().Prop("alpha", 1.0f)
+										.Ease(EaseType.EaseInOutCubic));
+
+								HOTween.To(popUpAlpha, 
+									0.5f,
+										new TweenParms().Prop("alpha", 0.0f)
+										.Ease(EaseType.EaseInOutCubic));
+
+								// This runs after the 0.5s fade-out, so the popup is deactivated
+								// once it is already transparent.
+								Invoke ("PopupClose", 1.0f);
+						}else
+							if (hit.collider.gameObject.name.Contains("menu03_message"))
+							{
+									scrollBox.SetActive(true);
+									Popup.SetActive(true);
+									
+									HOTween.To(popUpAlpha, 
+										0.8f,
+											new TweenParms().Prop("alpha", 1.0f)
+											.Ease(EaseType.EaseInOutCubic));
+	
+									HOTween.To(panneAlpha, 
+										0.6f,
+											new TweenParms().Prop("alpha", 0.0f)
+											.Ease(EaseType.EaseInOutCubic));			
+							}
+						}
+
+					// Below zero neither branch runs, so both alarm objects are destroyed once.
+					if (alramTime == 1)
+					{
+						alramImageIn.GetComponent<UISprite>().spriteName = "count_01@sprite";
+						alramImageOut.GetComponent<UISprite>().spriteName = "message_alram_01@sprite";
+					}else if(alramTime == 0)
+						{
+								DestroyObject (alramImageIn);
+						DestroyObject (alramImageOut);
+						}
+				}
+				
+	}
+		
+		
+	private void PopupClose()
+	{
+		Popup.SetActive(false);	
+		}
+
+}
