@@ -6,6 +6,8 @@ using UnityEngine;
 
 public class GameScript : MonoBehaviour
 {
+	public static readonly string NOADS_PRODUCT_ID = "YOUR_NOADS_PRODUCT_ID";
+
 	private MainManager m_MainManager;
 
 	public AudioClip EndSound;
@@ -239,6 +241,12 @@ public class GameScript : MonoBehaviour
 		{
 			Debug.Log("Product " + uM_PurchaseResult.product.id + " purchase Failed");
 		}
+	}
+
+	public void PurchaseNoAds()
+	{
+		UM_InAppPurchaseManager.OnPurchaseFlowFinishedAction += new Action<UM_PurchaseResult>(this.OnPurchaseFlowFinishedAction);
+		SA_Singleton<UM_InAppPurchaseManager>.instance.Purchase(NOADS_PRODUCT_ID);
 	}
 
 	private void OnConnectFinished(CEvent e)

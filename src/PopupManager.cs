@@ -9,6 +9,7 @@ public class PopupManager : MonoBehaviour
 	
 	void Awake()
 	{
+		_sprite = containBox.GetComponent<UISprite>();
 	}
 
 	public void PopupOpen()

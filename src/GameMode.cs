@@ -1,0 +1,6 @@
+public enum GameMode
+{
+	GM_READY ,
+	GM_PLAY ,
+	GM_END ,
+}
