@@ -61,7 +61,8 @@ public class GameTests : IDisposable
 	// Drops the swinging piece beside the land and waits for the round to end.
 	static void Lose()
 	{
-		Until(() => Math.Abs(Swinging.transform.position.x) > 2.7f);
+		Until(() => Pieces.All(p => p == Swinging ? Math.Abs(p.transform.position.x) > 2.7f
+			: Math.Abs(p.transform.position.x - Swinging.transform.position.x) > 1.1f));
 		Do("tap Core");
 		Until(() => Game.GetGameMode() == GameMode.GM_READY);
 	}
@@ -209,6 +210,7 @@ public class GameTests : IDisposable
 		Lose();
 		Assert.Equal("BEST SCORE: 1", Text("Label - Best Score"));
 		Assert.Null(Find("Label - Highscore"));
+		Assert.Equal(1, Count("AppLovin interstitial shown"));
 	}
 
 	[Fact]
@@ -485,5 +487,144 @@ public class GameTests : IDisposable
 		Do("wait 2");
 		Assert.Equal(-1, balloon.transform.position.y, 3);
 		Assert.Equal(0, balloon.GetComponent<Rigidbody2D>().velocity.y, 1);
+	}
+
+	//==== The rules the jobs rest on
+
+	[Theory]
+	[InlineData(1, 1, true)]
+	[InlineData(0, 0, false)]
+	public void AScoreThatTiesTheBestIsAHighScoreButZeroNeverIs(int best, int score, bool high)
+	{
+		PlayerPrefs.SetInt("HIGHSCORE", best);
+		Start();
+		Do("tap btn_start");
+		for (int i = 0; i < score; i++)
+			Stack();
+		Lose();
+		Assert.Equal(high, Find("Label - Highscore") != null);
+		Assert.Equal(high, Find("fx_effect") != null);
+		Assert.Equal(!high, Find("Label - Best Score") != null);
+	}
+
+	[Fact]
+	public void TheInfoPopupShowsOnlyUntilARoundHasEnded()
+	{
+		Start();
+		Do("tap btn_start");
+		Lose();
+		Engine.Reset();
+		Start();
+		Assert.Null(Find("Infopopup"));
+		Assert.NotNull(Find("btn_start"));
+	}
+
+	[Fact]
+	public void ATallTowerFreezesItsBaseCyclesItsPiecesAndUnlocksTypes()
+	{
+		Start();
+		Do("tap btn_start");
+		for (int i = 0; i < 14; i++)
+			Stack();
+		Assert.True(Pieces[0].GetComponent<Rigidbody2D>().isKinematic);
+		Assert.False(Pieces[1].GetComponent<Rigidbody2D>().isKinematic);
+		for (int i = 14; i < 20; i++)
+			Stack();
+		for (int i = 0; i < Pieces.Length; i++)
+			Assert.Equal(i % 2 == 0 ? "direk" + (i / 2 % 3 + 1) + "(Clone)" : "cat" + (i / 2 % 10 + 1) + "(Clone)", Pieces[i].name);
+		Do("wait 0.5");
+		Assert.Equal(10, Camera.main.orthographicSize, 3);
+		Lose();
+		Assert.True(MxOptionMgr.GetInstance().IsPaperBox());
+		Assert.False(MxOptionMgr.GetInstance().IsSteelBox());
+		Do("tap btn_start");
+		for (int i = 0; i < 30; i++)
+			Stack();
+		Lose();
+		Assert.True(MxOptionMgr.GetInstance().IsSteelBox());
+		Assert.Equal(30, MxOptionMgr.GetInstance().GetBestScore());
+	}
+
+	[Fact]
+	public void ACaptureRunsOnlyOnceAtATimeWhileAPieceSwings()
+	{
+		Start();
+		Do("tap btn_screenshot", "tap btn_start", "tap Core", "tap btn_screenshot", "wait 2");
+		Assert.Equal(0, Count("Screenshot saved"));
+		Do("tap btn_screenshot", "tap btn_screenshot", "wait 2");
+		File.Delete(Engine.Log.Single(l => l.StartsWith("Screenshot saved: ")).Substring(18));
+	}
+
+	[Fact]
+	public void TheJapaneseRotationsRunInTheirOrder()
+	{
+		Start(SystemLanguage.Japanese);
+		foreach (var state in new[] { MainManager.FullBannerState.ADMOB, MainManager.FullBannerState.NEND, MainManager.FullBannerState.FIVE })
+		{
+			Main.ShowFullAd();
+			Assert.Equal(state, Main.full_banner_state);
+		}
+		Do("wait 0.1");
+		Assert.Equal(1, Count(">> OnFinishLoadInterstitialAd: SUCCESS"));
+		Assert.Equal(1, Count("Nend interstitial shown"));
+		Main.full_banner_state = MainManager.FullBannerState.IMOBILE;
+		Main.ShowFullAd();
+		Assert.Equal(MainManager.FullBannerState.FIVE, Main.full_banner_state);
+		Main.full_banner_state = MainManager.FullBannerState.AMOAD;
+		Main.ShowFullAd();
+		Assert.Equal(MainManager.FullBannerState.ADMOB, Main.full_banner_state);
+		Assert.Equal(1, Count("AMoAd interstitial shown"));
+		foreach (var state in new[] { MainManager.BannerState.IMOBILE, MainManager.BannerState.AMOAD, MainManager.BannerState.ADMOB, MainManager.BannerState.NEND })
+		{
+			Main.HideBanner();
+			Assert.Equal(state, Main.banner_state);
+		}
+		foreach (var state in new[] { MainManager.RectAdState.FIVE, MainManager.RectAdState.NEND, MainManager.RectAdState.IMOBILE, MainManager.RectAdState.ADMOB })
+		{
+			Main.HideRectAd();
+			Assert.Equal(state, Main.rect_ad_state);
+		}
+	}
+
+	[Fact]
+	public void ElsewhereTheInterstitialsRotateAndTheBannerIsAlwaysAdMob()
+	{
+		Start();
+		Engine.Log.Clear();
+		foreach (var state in new[] { MainManager.FullBannerState.APPLOVIN, MainManager.FullBannerState.CHARTBOOST, MainManager.FullBannerState.ADMOB })
+		{
+			Main.ShowFullAd();
+			Assert.Equal(state, Main.full_banner_state);
+		}
+		Assert.Equal(1, Count("AppLovin interstitial shown"));
+		Assert.Equal(1, Count("Chartboost interstitial shown"));
+		Main.HideBanner();
+		Main.ShowBanner();
+		Main.HideRectAd();
+		Main.ShowRectangleAd();
+		Assert.Equal(MainManager.BannerState.ADMOB, Main.banner_state);
+		Assert.Equal(MainManager.RectAdState.ADMOB, Main.rect_ad_state);
+		Assert.Equal(1, Count("AdMob banner 2 shown"));
+		Assert.Equal(1, Count("AdMob rectangle 3 shown"));
+		Main.GameOver();
+		Main.GameOver();
+		Assert.Equal(2, Count("AdMob interstitial shown"));
+	}
+
+	[Fact]
+	public void APremiumPlayerSeesNoAdAndNoRotationMoves()
+	{
+		Start(SystemLanguage.Japanese);
+		Main.bPremium = true;
+		Engine.Log.Clear();
+		Main.HideBanner();
+		Main.HideRectAd();
+		Main.ShowFullAd();
+		Main.ShowBanner();
+		Main.ShowRectangleAd();
+		Assert.Equal(new[] { "ShowFullAd" }, Engine.Log);
+		Assert.Equal(MainManager.BannerState.NEND, Main.banner_state);
+		Assert.Equal(MainManager.RectAdState.ADMOB, Main.rect_ad_state);
+		Assert.Equal(MainManager.FullBannerState.FIVE, Main.full_banner_state);
 	}
 }
