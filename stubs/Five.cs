@@ -5,7 +5,7 @@ using UnityEngine;
 
 public enum FiveAdFormat { video, notice_manga }
 public enum FiveAdState { NOT_LOADED, ERROR, PLAYABLE }
-public enum FiveAdErrorCode { NONE, NOT_INITIALIZED }
+public enum FiveAdErrorCode { NOT_INITIALIZED }
 
 public interface FiveAdInterface
 {
@@ -27,11 +27,10 @@ public interface FiveAdListener
 
 public class FiveAdConfig
 {
-	public string appId;
 	public HashSet<FiveAdFormat> formats;
 	public bool isTest;
 
-	public FiveAdConfig(string appId) => this.appId = appId;
+	public FiveAdConfig(string appId) { }
 }
 
 public static class FiveAd

@@ -12,7 +12,7 @@ namespace NendUnityPlugin.AD
 		public void Destroy() => Debug.Log("Nend " + gameObject.name + " removed");
 	}
 
-	public enum NendAdInterstitialStatusCode { SUCCESS, FAILED_AD_REQUEST }
+	public enum NendAdInterstitialStatusCode { SUCCESS }
 
 	public class NendAdInterstitialLoadEventArgs : EventArgs
 	{

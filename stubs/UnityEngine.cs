@@ -110,7 +110,11 @@ namespace UnityEngine
 		public Quaternion rotation = Quaternion.identity;
 		public Vector3 localScale = new Vector3(1, 1, 1);
 
-		public void Rotate(float x, float y, float z) => rotation.m_euler = rotation.m_euler + new Vector3(x, y, z);
+		public void Rotate(float x, float y, float z)
+		{
+			var e = rotation.m_euler;
+			rotation.m_euler = new Vector3(e.x + x, e.y + y, e.z + z);
+		}
 	}
 
 	public class Behaviour : Component
@@ -139,9 +143,7 @@ namespace UnityEngine
 		public float x, y, z;
 		public Vector3(float x, float y, float z = 0) { this.x = x; this.y = y; this.z = z; }
 		public static Vector3 zero => new Vector3();
-		public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
 		public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
-		public override string ToString() => $"({x:0.00}, {y:0.00}, {z:0.00})";
 	}
 
 	public struct Quaternion
@@ -154,7 +156,6 @@ namespace UnityEngine
 	{
 		public float r, g, b, a;
 		public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-		public override string ToString() => $"RGBA({r:0.00}, {g:0.00}, {b:0.00}, {a:0.00})";
 	}
 
 	public static class Mathf
