@@ -38,7 +38,7 @@ public static class Program
 				return;
 			}
 			if (Scenes.Buttons.TryGetValue(arg, out var run))
-				run();
+				Guard(run);
 			else
 				Engine.Tap(Camera.main.WorldToScreenPoint(go.transform.position));
 			Engine.Frame();
@@ -46,7 +46,7 @@ public static class Program
 		else if (words[0] == "push" && (arg == "left" || arg == "right"))
 		{
 			Input.mousePosition = new Vector3(arg == "left" ? Screen.width / 4 : Screen.width * 3 / 4, Screen.height / 2);
-			MxGameMgr.GetInstance().AddForceToLastBox();
+			Guard(() => MxGameMgr.GetInstance().AddForceToLastBox());
 		}
 		else if (words[0] == "wait" && float.TryParse(arg, System.Globalization.CultureInfo.InvariantCulture, out var seconds))
 			Engine.Run(seconds);
@@ -54,6 +54,19 @@ public static class Program
 			Look();
 		else if (line != "")
 			Console.WriteLine("unknown command: " + line);
+	}
+
+	// As the engine does with an error thrown by a script method that an input calls: log it and go on.
+	static void Guard(Action game)
+	{
+		try
+		{
+			game();
+		}
+		catch (Exception e)
+		{
+			Debug.Log(e);
+		}
 	}
 
 	// What the screen shows, in place of a renderer.
