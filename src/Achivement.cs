@@ -23,7 +23,7 @@ public class Achivement : MonoBehaviour
 	private AnimatedAlpha popUpAlpha;
 	private AnimatedAlpha panneAlpha;
 	/// <summary>
-	/// Counts taps on the two items down to zero.
+	/// Counts the two items down to zero, each at its first tap.
 	/// </summary>
 	private int alramTime = 2; //アイコンを消す
 	
@@ -35,30 +35,31 @@ public class Achivement : MonoBehaviour
 				if(Input.GetMouseButtonDown(0))
 				{
 						Vector3 touchPosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-						RaycastHit2D hit = Physics2D.Raycast(touchPosition,touchPosition);
+						RaycastHit2D hit = Physics2D.Raycast(touchPosition,Vector2.zero);
 
 						if(hit.collider != null)
 						{
 							if(hit.collider.gameObject.name.Contains("heart_btn"))
 							{
 						
+								// A repeat tap on the same item does not count.
+								if(heartNormal.activeSelf)
+									alramTime--;
 								heartNormal.SetActive(false);
 								heartDim.SetActive(true);
 					            progress_02.SetActive(false);
 								progress_02_dim.SetActive(true);
-								// Every tap decrements, including a repeat on the same item, so
-								// two taps on one item also reach zero.
-								alramTime--;
 							}
 							else if (hit.collider.gameObject.name.Contains("coins_btn"))
 							{
 				
 					            Debug.Log("coins");
+								if(coinsNormal.activeSelf)
+									alramTime--;
 								conisDim.SetActive(true);
 								coinsNormal.SetActive(false);
 								progress_03.SetActive(false);
 								progress_03_dim.SetActive(true);
-								alramTime--;
 							}
 							else if (hit.collider.gameObject.name.Contains("Btn_back"))
 							{
@@ -79,6 +80,8 @@ public class Achivement : MonoBehaviour
                             }
 							else if (hit.collider.gameObject.name.Contains("menu04_achivement"))
 							{
+								// A reopen cancels the pending close of the last back tap.
+								CancelInvoke("PopupClose");
 								scrollBox.SetActive(true);
 								Popup.SetActive(true);
 								
@@ -94,7 +97,7 @@ public class Achivement : MonoBehaviour
 							}
 						}
 
-					// Below zero neither branch runs, so the alarm object is destroyed once.
+					// At zero each later tap destroys the alarm object again, which is then gone already.
 					if (alramTime == 1)
 					{
 						alramImageOut.GetComponent<UISprite>().spriteName = "achivement_alram_01@sprite";

@@ -32,6 +32,8 @@ public class ButtonPause : MonoBehaviour {
 
     public void PopupClose()
 	{
+        // A close before the fade ends cancels the pending freeze.
+        CancelInvoke("TimeStop");
         // Restoring the time scale first lets the closing fade run.
         Time.timeScale = 1.0f;
         popUp.SetActive(false);

@@ -1,13 +1,20 @@
 using UnityEngine;
 
 /// <summary>
-/// Only logs each Five callback with its slot id. It changes no game state, so ad outcomes never
-/// reach MainManager.
+/// Logs each Five callback with its slot id. A load ends after LoadAd has returned, so the
+/// caller's action that shows the ad runs on load; no other callback changes game state.
 /// </summary>
 public class FiveListener : FiveAdListener
 {
+    private System.Action onLoad;
+
+    public FiveListener(System.Action onLoad) {
+        this.onLoad = onLoad;
+    }
+
     public void OnFiveAdLoad(FiveAdInterface f) {
         Debug.Log("OnFiveAdLoad: " + f.GetSlotId());
+        onLoad();
     }
 
     public void OnFiveAdError(FiveAdInterface f, FiveAdErrorCode errorCode) {

@@ -319,15 +319,15 @@ public class MainManager : MonoBehaviour {
             FiveAd.EnableSound(false);
             // 320x180
             m_FiveBanner = new FiveAdW320H180(FIVE_ANDROID_RECT_AD_ID, System.Math.Min(Screen.width, Screen.height));
-            m_FiveBanner.SetListener(new FiveListener());
-            m_FiveBanner.LoadAd();
-            // The ad is placed only if it is playable right after LoadAd. Otherwise nothing
-            // appears for this slot.
+            // The ad is placed once its load has ended, if it is playable.
+            m_FiveBanner.SetListener(new FiveListener(() => {
             if (m_FiveBanner.GetState() == FiveAdState.PLAYABLE) {
                 // Centred at the bottom. On a 1080x1920 screen with a 320x180 ad, x = 380 and y =
                 // 1740.
                 m_FiveBanner.Add(Screen.width / 2 - (m_FiveBanner.GetWidth() / 2), Screen.height - m_FiveBanner.GetHeight());
             }
+            }));
+            m_FiveBanner.LoadAd();
         } else if (this.rect_ad_state == RectAdState.IMOBILE) {
             // 348x100
             iMobileAd = IMobileSdkAdsUnityPlugin.show(IMOBILE_ANDROID_RECT_AD_ID, IMobileSdkAdsUnityPlugin.AdType.MediumRectangle, IMobileSdkAdsUnityPlugin.AdAlignPosition.CENTER, IMobileSdkAdsUnityPlugin.AdValignPosition.BOTTOM, false);
@@ -347,16 +347,15 @@ public class MainManager : MonoBehaviour {
         if (this.full_banner_state == FullBannerState.ADMOB) {
             SA_Singleton<UM_AdManager>.instance.StartInterstitialAd();
         } else if (this.full_banner_state == FullBannerState.NEND) {
-            // The ad is shown from the load callback, not here. That handler unsubscribes only on
-            // success, so each failed Nend load leaves one more subscription behind.
+            // The ad is shown from the load callback, not here. That handler unsubscribes itself
+            // whether the load succeeds or fails.
             NendAdInterstitial.Instance.AdLoaded += new System.EventHandler<NendUnityPlugin.AD.NendAdInterstitialLoadEventArgs>(OnFinishLoadInterstitialAd);
             StartCoroutine(LoadNendInterstitialAd());
         } else if (this.full_banner_state == FullBannerState.FIVE) {
             FiveAd.EnableSound(true);
             FiveAdInterstitial fiveAd = new FiveAdInterstitial(FIVE_ANDROID_FULL_AD_ID);
-            fiveAd.SetListener(new FiveListener());
-            fiveAd.LoadAd();
-
+            // The ad is shown once its load has ended.
+            fiveAd.SetListener(new FiveListener(() => {
             if(fiveAd.GetState() == FiveAdState.PLAYABLE) {
                 if(fiveAd.Show()) {
                     Debug.Log("success");
@@ -364,6 +363,8 @@ public class MainManager : MonoBehaviour {
             }else {
                 Debug.Log("Not Ready");
             }
+            }));
+            fiveAd.LoadAd();
         } else if (this.full_banner_state == FullBannerState.IMOBILE) {
             IMobileSdkAdsUnityPlugin.show(IMOBILE_ANDROID_FULL_AD_ID);
         } else if (this.full_banner_state == FullBannerState.CHARTBOOST) {
@@ -443,6 +444,7 @@ public class MainManager : MonoBehaviour {
             // エラー発生
             default:
                 Debug.Log(">> OnFinishLoadInterstitialAd: FAILURE");
+                NendAdInterstitial.Instance.AdLoaded -= OnFinishLoadInterstitialAd;
                 break;
         }
     }

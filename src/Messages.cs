@@ -25,7 +25,7 @@ public class Messages : MonoBehaviour
 	private AnimatedAlpha panneAlpha;
 	
 	/// <summary>
-	/// Counts taps on the two messages down to zero.
+	/// Counts the two messages down to zero, each at its first tap.
 	/// </summary>
 	private int alramTime = 2;
 	private void Update()
@@ -35,28 +35,29 @@ public class Messages : MonoBehaviour
 		if(Input.GetMouseButtonDown(0))
 		{
 		Vector3 touchPosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-		RaycastHit2D hit = Physics2D.Raycast(touchPosition,touchPosition);
+		RaycastHit2D hit = Physics2D.Raycast(touchPosition,Vector2.zero);
 		
 		if(hit.collider != null)
 		{
 			if(hit.collider.gameObject.name.Contains("heart_normal"))
 			{
 						
+					// A repeat tap on the same message does not count.
+					if(heartNormal.activeSelf)
+						alramTime--;
 					heartNormal.SetActive(false);
 					heartDim.SetActive(true);
 					list01Normal.SetActive(false);
 					list01Dim.SetActive(true);
-					// Every tap decrements, including a repeat on the same item, so two taps on
-					// one message also reach zero.
-					alramTime--;
 			}else
 					if (hit.collider.gameObject.name.Contains("conis_normal"))
 					{
+							if(coinsNormal.activeSelf)
+								alramTime--;
 							conisDim.SetActive(true);
 							coinsNormal.SetActive(false);
 							list02Dim.SetActive(true);
 							list02Normal.SetActive(false);
-							alramTime--;
 
 					}else
 						if (hit.collider.gameObject.name.Contains("button_back"))
@@ -78,6 +79,8 @@ public class Messages : MonoBehaviour
 						}else
 							if (hit.collider.gameObject.name.Contains("menu03_message"))
 							{
+									// A reopen cancels the pending close of the last back tap.
+									CancelInvoke("PopupClose");
 									scrollBox.SetActive(true);
 									Popup.SetActive(true);
 									
@@ -93,7 +96,7 @@ public class Messages : MonoBehaviour
 							}
 						}
 
-					// Below zero neither branch runs, so both alarm objects are destroyed once.
+					// At zero each later tap destroys both alarm objects again, which are then gone already.
 					if (alramTime == 1)
 					{
 						alramImageIn.GetComponent<UISprite>().spriteName = "count_01@sprite";

@@ -6,6 +6,9 @@ public class MxCamera : MonoBehaviour
 {
 	public static MxCamera	instance;
 
+	private Coroutine		m_zoomCo ;
+	private Coroutine		m_moveCo ;
+
 	//==============================================
 	// 
 	//==============================================
@@ -28,10 +31,12 @@ public class MxCamera : MonoBehaviour
 	//==============================================
 	public void ZoomCamera( float p_zoom ,bool p_animated ,float p_frame )
 	{
+		// A new zoom replaces the running one.
+		if( m_zoomCo != null ) StopCoroutine( m_zoomCo ) ;
 		if( p_animated == false ) {
 			Camera.main.orthographicSize = p_zoom ;
 		} else {
-			StartCoroutine( ZoomCameraCo( p_zoom ,p_frame )) ;
+			m_zoomCo = StartCoroutine( ZoomCameraCo( p_zoom ,p_frame )) ;
 		}
 	}
 
@@ -42,10 +47,9 @@ public class MxCamera : MonoBehaviour
 	{
 
 		// This is a fixed step per frame. For example, going from 7 to 10 over 10 frames adds 0.3
-		// each frame. The loop stops within 0.01 and then snaps to the target. A running zoom is
-		// not stopped, so a second call runs alongside it.
+		// each frame. The loop stops within one step and then snaps to the target.
 		float zoomPer = (p_zoom - Camera.main.orthographicSize ) / p_frame ;
-		while( Mathf.Abs( Camera.main.orthographicSize - p_zoom )  > 0.01f ) {
+		while( Mathf.Abs( Camera.main.orthographicSize - p_zoom )  > Mathf.Abs( zoomPer ) ) {
 			Camera.main.orthographicSize += zoomPer ;
 			yield return null ;
 		}
@@ -57,10 +61,12 @@ public class MxCamera : MonoBehaviour
 	//==============================================
 	public void MoveCamera( Vector3 p_moveTo ,bool p_animated ,float p_frame )
 	{
+		// A new move replaces the running one.
+		if( m_moveCo != null ) StopCoroutine( m_moveCo ) ;
 		if( p_animated == false ) {
 			Camera.main.transform.position = p_moveTo ;
 		} else {
-			StartCoroutine( MoveCameraCo( p_moveTo ,p_frame )) ;
+			m_moveCo = StartCoroutine( MoveCameraCo( p_moveTo ,p_frame )) ;
 		}
 	}
 
@@ -76,7 +82,7 @@ public class MxCamera : MonoBehaviour
 
 		float perY = (p_moveTo.y - vecCam.y ) / p_frame ;
 
-		while( Mathf.Abs( vecCam.y - p_moveTo.y )  > 0.01f ) {
+		while( Mathf.Abs( vecCam.y - p_moveTo.y )  > Mathf.Abs( perY ) ) {
 			vecCam.y += perY ;
 			Camera.main.transform.position = vecCam ;
 			yield return null ;

@@ -70,6 +70,7 @@ public class MxGameMgr : MonoBehaviour
 	private Vector3 		m_vecCenter = new Vector3() ;
 	private Vector3 		m_vecSwing ;//스윙 포지션 캐쉬
 	private bool 			m_isScreenshot ;//현재 스크린샷 중인지 여부
+	private Coroutine 		m_coCapture ;//the capture started last
 	private bool 			m_isSkillLine ;//비계 여부
 	private MainManager 	m_MainManager ;
 	int 					iType = 0 ;
@@ -217,15 +218,21 @@ public class MxGameMgr : MonoBehaviour
 			m_bestScore = MxOptionMgr.GetInstance().GetBestScore() ;
 			MakeBox() ;
 		} else if( gameMode == GameMode.GM_END ) {
+			// The play count rises first, so the ready screen after the first round is no longer
+			// the first-run one.
+			MxOptionMgr.GetInstance().AddPlayCount() ;
 			// This switches to READY at once, so the rest of this branch runs with the mode
 			// already READY and the tower already scattered.
 			SetGameMode( GameMode.GM_READY ) ;
-			MxOptionMgr.GetInstance().AddPlayCount() ;
 			int playCount = MxOptionMgr.GetInstance().GetPlayCount() ;
 			if( playCount % 3 == 0 ) {
 			}
 
-			StopCoroutine( "ZoomOutAndCaptureCo") ;
+			// A capture stopped midway no longer holds the swing.
+			if( m_coCapture != null ) {
+				StopCoroutine( m_coCapture ) ;
+				m_isScreenshot = false ;
+			}
 			for( int i = 0 ; i < arrBox.Count ; i ++ ) {
 				GameObject obj = (GameObject)arrBox[i] ;
 				if( obj ) {
@@ -584,7 +591,7 @@ public class MxGameMgr : MonoBehaviour
 				return ;
 			}
 
-			StartCoroutine( ZoomOutAndCaptureCo( -2.8f  ,lastBox.transform.position.y ) ) ;
+			m_coCapture = StartCoroutine( ZoomOutAndCaptureCo( -2.8f  ,lastBox.transform.position.y ) ) ;
 		}
 	}
 

@@ -22,7 +22,7 @@ public class PopupManager : MonoBehaviour
 					.Prop("color",new Color(1.0f,1.0f,1.0f,1.0f))
 					);
 
-        iTween.ScaleTo(popUp, iTween.Hash("x",1f,"y",1f,"z",1f,"time",0.2f,"easytype", iTween.EaseType.easeInElastic));
+        iTween.ScaleTo(popUp, iTween.Hash("x",1f,"y",1f,"z",1f,"time",0.2f,"easetype", iTween.EaseType.easeInElastic));
 	}
 	
 	public void PopupClose()
@@ -35,7 +35,7 @@ public class PopupManager : MonoBehaviour
 
         // popUp is reset to zero scale, so the next PopupOpen grows it back to full size over
         // 0.2s.
-        iTween.ScaleTo(popUp, iTween.Hash("x",0f,"y",0f,"z",0f,"time",0.01f,"easytype", iTween.EaseType.linear));
+        iTween.ScaleTo(popUp, iTween.Hash("x",0f,"y",0f,"z",0f,"time",0.01f,"easetype", iTween.EaseType.linear));
         containBox.SetActive(false);
 	}
 

@@ -1,5 +1,6 @@
-// Stand-in for the Five ad plug-in: no ad service is reached. After FiveAd.Initialize a load is
-// playable at once and calls the listener; before it, a load fails. Showing and placing log.
+// Stand-in for the Five ad plug-in: no ad service is reached. After FiveAd.Initialize a load ends
+// in a later update, after LoadAd has returned, as the service's answer would; then the ad is
+// playable and the listener is called. Before it, a load fails at once. Showing and placing log.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -35,9 +36,9 @@ public class FiveAdConfig
 
 public static class FiveAd
 {
-	internal static bool s_initialized;
+	internal static FiveAdLoader s_loader;
 
-	public static void Initialize(FiveAdConfig config, GameObject listenerObject) => s_initialized = true;
+	public static void Initialize(FiveAdConfig config, GameObject listenerObject) => s_loader = listenerObject.AddComponent<FiveAdLoader>();
 	public static void EnableLoading(bool enable) { }
 	public static void EnableSound(bool enable) { }
 }
@@ -56,11 +57,17 @@ public class FiveAdInterstitial : FiveAdInterface
 
 	public void LoadAd()
 	{
-		m_state = FiveAd.s_initialized ? FiveAdState.PLAYABLE : FiveAdState.ERROR;
-		if (FiveAd.s_initialized)
-			m_listener?.OnFiveAdLoad(this);
+		m_state = FiveAd.s_loader ? FiveAdState.NOT_LOADED : FiveAdState.ERROR;
+		if (FiveAd.s_loader)
+			FiveAd.s_loader.m_loading.Add(this);
 		else
 			m_listener?.OnFiveAdError(this, FiveAdErrorCode.NOT_INITIALIZED);
+	}
+
+	internal void Loaded()
+	{
+		m_state = FiveAdState.PLAYABLE;
+		m_listener?.OnFiveAdLoad(this);
 	}
 
 	public bool Show()
@@ -83,5 +90,19 @@ public class FiveAdW320H180 : FiveAdInterstitial
 	{
 		Debug.Log("Five " + GetSlotId() + " removed");
 		m_listener?.OnFiveAdClose(this);
+	}
+}
+
+// Ends the loads asked for since its last update.
+public class FiveAdLoader : MonoBehaviour
+{
+	internal readonly List<FiveAdInterstitial> m_loading = new List<FiveAdInterstitial>();
+
+	void Update()
+	{
+		var loading = m_loading.ToArray();
+		m_loading.Clear();
+		foreach (var ad in loading)
+			ad.Loaded();
 	}
 }

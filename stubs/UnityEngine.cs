@@ -126,16 +126,28 @@ namespace UnityEngine
 	{
 		internal bool m_awoken, m_started;
 
-		public void StartCoroutine(IEnumerator routine) => Engine.StartRoutine(this, routine);
+		public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartRoutine(this, routine);
 		// As in the engine, this stops only coroutines started by name, and none are here.
 		public void StopCoroutine(string methodName) { }
+		public void StopCoroutine(Coroutine routine) => Engine.StopRoutine(routine);
 		public void Invoke(string methodName, float time) => Engine.s_invokes.Add((this, methodName, time));
+		public void CancelInvoke(string methodName) => Engine.s_invokes.RemoveAll(i => i.owner == this && i.method == methodName);
+	}
+
+	// A running coroutine, as StartCoroutine hands it back.
+	public class Coroutine
+	{
+		internal MonoBehaviour owner;
+		internal IEnumerator body;
+		internal float wait;
+		internal int frame;
 	}
 
 	public struct Vector2
 	{
 		public float x, y;
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
+		public static Vector2 zero => new Vector2();
 	}
 
 	public struct Vector3
@@ -354,11 +366,32 @@ namespace UnityEngine
 
 	public static class Physics2D
 	{
+		// The first collider along the ray; one that holds the origin is met at once.
 		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) => new RaycastHit2D
 		{
-			collider = Engine.Colliders().FirstOrDefault(c => Math.Abs(origin.x - c.transform.position.x) <= c.HalfWidth
-				&& Math.Abs(origin.y - c.transform.position.y) <= c.HalfHeight)
+			collider = Engine.Colliders().Select(c => (c, t: Enter(c, origin, direction))).Where(h => h.t >= 0)
+				.OrderBy(h => h.t).Select(h => h.c).FirstOrDefault()
 		};
+
+		// How far along the ray it enters the collider's box, or -1 if it misses it.
+		static float Enter(Collider2D c, Vector2 origin, Vector2 direction)
+		{
+			float near = 0, far = float.MaxValue;
+			foreach (var (o, d, center, half) in new[] { (origin.x, direction.x, c.transform.position.x, c.HalfWidth),
+				(origin.y, direction.y, c.transform.position.y, c.HalfHeight) })
+			{
+				if (d == 0)
+				{
+					if (Math.Abs(o - center) > half)
+						return -1;
+					continue;
+				}
+				float t1 = (center - half - o) / d, t2 = (center + half - o) / d;
+				near = Math.Max(near, Math.Min(t1, t2));
+				far = Math.Min(far, Math.Max(t1, t2));
+			}
+			return near <= far ? near : -1;
+		}
 	}
 
 	//==== The host's player loop: scenes, frames, taps.
@@ -368,7 +401,7 @@ namespace UnityEngine
 		internal static readonly List<GameObject> s_objects = new List<GameObject>();
 		internal static readonly List<Object> s_destroy = new List<Object>();
 		internal static readonly List<(MonoBehaviour owner, string method, float time)> s_invokes = new List<(MonoBehaviour, string, float)>();
-		static readonly List<Routine> s_routines = new List<Routine>();
+		static readonly List<Coroutine> s_routines = new List<Coroutine>();
 		static HashSet<(Collider2D, Collider2D)> s_contacts = new HashSet<(Collider2D, Collider2D)>();
 		internal static bool s_building;
 		internal static string s_load;
@@ -380,14 +413,6 @@ namespace UnityEngine
 		public static readonly Dictionary<string, GameObject> Prefabs = new Dictionary<string, GameObject>();
 		public static readonly List<string> Log = new List<string>();
 		public static IReadOnlyList<GameObject> Objects => s_objects;
-
-		class Routine
-		{
-			public MonoBehaviour owner;
-			public IEnumerator body;
-			public float wait;
-			public int frame;
-		}
 
 		// Takes an object out of the scene, as a prefab or a template kept in the project.
 		public static GameObject Prefab(GameObject go)
@@ -467,6 +492,8 @@ namespace UnityEngine
 					Call(b, "Update");
 			foreach (var r in s_routines.ToList())
 			{
+				if (!s_routines.Contains(r))
+					continue;
 				if (r.owner.Dead)
 					s_routines.Remove(r);
 				else if (r.frame != s_frame && (r.body.Current is AsyncOperation op ? op.isDone : (r.wait -= Time.deltaTime) <= Epsilon))
@@ -532,14 +559,17 @@ namespace UnityEngine
 		}
 
 		// Runs the coroutine to its first yield now; it goes on from a later frame.
-		internal static void StartRoutine(MonoBehaviour owner, IEnumerator body)
+		internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator body)
 		{
-			var r = new Routine { owner = owner, body = body, frame = s_frame };
+			var r = new Coroutine { owner = owner, body = body, frame = s_frame };
 			if (Step(r))
 				s_routines.Add(r);
+			return r;
 		}
 
-		static bool Step(Routine r)
+		internal static void StopRoutine(Coroutine r) => s_routines.Remove(r);
+
+		static bool Step(Coroutine r)
 		{
 			bool more;
 			try

@@ -156,6 +156,15 @@ public class GameTests : IDisposable
 		Assert.Equal(7.2f, Camera.main.orthographicSize, 2);
 		Assert.Equal(1.65f, Camera.main.transform.position.y, 2);
 		Assert.Equal(6, Swinging.transform.position.y, 3);
+		// A fractional frame count, and a second zoom while one runs, end on the target.
+		MxCamera.instance.ZoomCamera(8, true, 2.5f);
+		Do("wait 0.1");
+		Assert.Equal(8, Camera.main.orthographicSize, 3);
+		MxCamera.instance.ZoomCamera(10, true, 10);
+		Do("wait 0.05");
+		MxCamera.instance.ZoomCamera(7, true, 10);
+		Do("wait 0.5");
+		Assert.Equal(7, Camera.main.orthographicSize, 3);
 	}
 
 	[Fact]
@@ -283,6 +292,9 @@ public class GameTests : IDisposable
 		Assert.Equal(1, Time.timeScale);
 		Assert.Null(Find("Pause"));
 		Assert.Equal(0, Find("fade").GetComponent<UISprite>().color.a);
+		// Closed before the fade ends, the popup freezes nothing afterwards.
+		Do("tap pause", "tap Pause", "wait 0.3");
+		Assert.Equal(1, Time.timeScale);
 	}
 
 	[Fact]
@@ -306,6 +318,10 @@ public class GameTests : IDisposable
 		Do("tap btn_home", "tap menu04_achivement", "wait 0.8");
 		Assert.Equal(1, Find("achivement_popup").GetComponent<AnimatedAlpha>().alpha);
 		Assert.Equal(0, Find("menu").GetComponent<AnimatedAlpha>().alpha);
+		// A tap on an empty spot reaches no item further along the line from the centre.
+		Engine.Tap(Camera.main.WorldToScreenPoint(new Vector3(0.35f, -1)));
+		Engine.Frame();
+		Assert.NotNull(Find("progress_03"));
 		Do("tap heart_btn");
 		Assert.NotNull(Find("achivement_heart_dim"));
 		Assert.NotNull(Find("progress_02_dim"));
@@ -332,11 +348,12 @@ public class GameTests : IDisposable
 		Assert.NotNull(Find("message_list02_dim"));
 		Assert.Equal("count_01@sprite", Find("message_alram_in").GetComponent<UISprite>().spriteName);
 		Assert.Equal("message_alram_01@sprite", Find("message_alram_out").GetComponent<UISprite>().spriteName);
-		// A repeat tap on the same message counts too.
+		// A repeat tap on the same message does not count.
 		Do("tap conis_normal");
+		Assert.NotNull(Find("message_alram_in"));
+		Do("tap heart_normal");
 		Assert.Null(Find("message_alram_in"));
 		Assert.Null(Find("message_alram_out"));
-		Do("tap heart_normal");
 		Do("tap button_back", "wait 1");
 		Assert.Null(Find("message_popup"));
 	}
@@ -410,6 +427,7 @@ public class GameTests : IDisposable
 		Assert.Equal(1, Count("AdMob banner 1 removed"));
 		Assert.Equal(1, Count("i-mobile Banner320"));
 		Lose();
+		Do("wait 0.1");
 		Assert.Equal(1, Count("OnFiveAdLoad: YOUR_FIVE_ANDROID_RECT_AD_ID"));
 		Assert.Equal(1, Count("Five YOUR_FIVE_ANDROID_RECT_AD_ID placed at 380, 1740"));
 		Assert.Equal(1, Count("OnFiveAdStart: YOUR_FIVE_ANDROID_FULL_AD_ID"));
