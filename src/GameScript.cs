@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using ChartboostSDK;
 using UnionAssets.FLE;
@@ -22,15 +21,11 @@ public class GameScript : MonoBehaviour
 
 	public AudioClip CatSound4;
 
-	public GameScript()
-	{
-	}
-
 	private void Awake()
 	{
-		SA_Singleton<UM_InAppPurchaseManager>.instance.addEventListener("on_purchase_flow_finished", new DataEventHandlerFunction(this.OnPurchaseFinished));
-		SA_Singleton<UM_InAppPurchaseManager>.instance.addEventListener("on_billing_connect_finished", new DataEventHandlerFunction(this.OnConnectFinished));
-		UM_InAppPurchaseManager.OnBillingConnectFinishedAction += new Action<UM_BillingConnectionResult>(this.OnBillingConnectFinishedAction);
+		SA_Singleton<UM_InAppPurchaseManager>.instance.addEventListener("on_purchase_flow_finished", this.OnPurchaseFinished);
+		SA_Singleton<UM_InAppPurchaseManager>.instance.addEventListener("on_billing_connect_finished", this.OnConnectFinished);
+		UM_InAppPurchaseManager.OnBillingConnectFinishedAction += this.OnBillingConnectFinishedAction;
 		SA_Singleton<UM_InAppPurchaseManager>.instance.Init();
 	}
 
@@ -79,7 +74,7 @@ public class GameScript : MonoBehaviour
 					AppLovin.InitializeSdk();
 					AppLovin.PreloadInterstitial();
 				}
-				else if (this.m_MainManager.bForJapan)
+				else
 				{
 					this.m_MainManager.banner_state = MainManager.BannerState.NEND;
 					this.m_MainManager.rect_ad_state = MainManager.RectAdState.ADMOB;
@@ -168,69 +163,63 @@ public class GameScript : MonoBehaviour
 
 	private void DoLocalization()
 	{
-		string text = Application.systemLanguage.ToString();
-		string text2 = "en";
+		string language = Application.systemLanguage.ToString();
+		string languageCode = "en";
 		this.m_MainManager.strScore = "SCORE";
 		this.m_MainManager.strBestScore = "BEST SCORE: ";
-		UILabel component = GameObject.Find("Label - Info Text").GetComponent<UILabel>();
-		UILabel component2 = GameObject.Find("Label - Score Text").GetComponent<UILabel>();
-		component2.text = "SCORE";
-		UILabel component3 = GameObject.Find("Label - Highscore").GetComponent<UILabel>();
-		component3.text = "HIGHSCORE !";
-		UISprite component4 = GameObject.Find("03_play").GetComponent<UISprite>();
-		component4.spriteName = "share_en";
-		UISprite component5 = GameObject.Find("info 1").GetComponent<UISprite>();
-		component5.spriteName = "frame1";
+		UILabel infoText = GameObject.Find("Label - Info Text").GetComponent<UILabel>();
+		UILabel scoreText = GameObject.Find("Label - Score Text").GetComponent<UILabel>();
+		scoreText.text = "SCORE";
+		UILabel highscoreText = GameObject.Find("Label - Highscore").GetComponent<UILabel>();
+		highscoreText.text = "HIGHSCORE !";
+		UISprite shareSprite = GameObject.Find("03_play").GetComponent<UISprite>();
+		shareSprite.spriteName = "share_en";
+		UISprite infoFrame = GameObject.Find("info 1").GetComponent<UISprite>();
+		infoFrame.spriteName = "frame1";
 		this.m_MainManager.strShare = "I got [POINT] points in Cat Tower! [LINK]";
 		this.m_MainManager.bForJapan = false;
-		if (text == "Japanese")
+		if (language == "Japanese")
 		{
 			this.m_MainManager.bForJapan = true;
-			text2 = "ja";
-			component.text = string.Empty;
-			component5.spriteName = "frame1_japanese";
+			languageCode = "ja";
+			infoText.text = string.Empty;
+			infoFrame.spriteName = "frame1_japanese";
 			this.m_MainManager.strScore = "SCORE";
 			this.m_MainManager.strBestScore = "BEST SCORE: ";
-			component2.text = "SCORE";
-			component3.text = "HIGHSCORE !";
+			scoreText.text = "SCORE";
+			highscoreText.text = "HIGHSCORE !";
 			this.m_MainManager.strShare = "ねこねこキャットタワーで[POINT]ポイントを獲得しました！ [LINK]";
 		}
 		else
 		{
-			if (!(text == "Turkish"))
+			if (language != "Turkish")
 			{
 				return;
 			}
-			text2 = "tr";
-			component.text = "Ekrana dokunarak blokları düşürün ve en yüksek kedi kulesini yapmaya çalışın !";
-			component.fontSize = 25;
+			languageCode = "tr";
+			infoText.text = "Ekrana dokunarak blokları düşürün ve en yüksek kedi kulesini yapmaya çalışın !";
+			infoText.fontSize = 25;
 			this.m_MainManager.strScore = "SKOR";
 			this.m_MainManager.strBestScore = "EN IYI SKOR: ";
-			component2.text = "SKOR";
-			component3.text = "YUKSEK SKOR !";
+			scoreText.text = "SKOR";
+			highscoreText.text = "YUKSEK SKOR !";
 			this.m_MainManager.strShare = "Kedi Kulesi oyununda [POINT] puan aldım! [LINK]";
-			component4.spriteName = "share_tr";
+			shareSprite.spriteName = "share_tr";
 		}
-		UISprite component6 = GameObject.Find("title").GetComponent<UISprite>();
-		component6.spriteName = "menu_" + text;
-		UISprite component7 = GameObject.Find("btn_start").GetComponent<UISprite>();
-		component7.spriteName = "start_" + text;
-		UISprite component8 = GameObject.Find("btn_more").GetComponent<UISprite>();
-		component8.spriteName = "moregames_" + text2;
-		UISprite component9 = GameObject.Find("btn_noads").GetComponent<UISprite>();
-		component9.spriteName = "noads_" + text2;
-		UISprite component10 = GameObject.Find("restore_cover").GetComponent<UISprite>();
-		component10.spriteName = "restore_" + text;
-		UISprite component11 = GameObject.Find("settings_bg").GetComponent<UISprite>();
-		component11.spriteName = "settings_" + text + "@sprite";
+		GameObject.Find("title").GetComponent<UISprite>().spriteName = "menu_" + language;
+		GameObject.Find("btn_start").GetComponent<UISprite>().spriteName = "start_" + language;
+		GameObject.Find("btn_more").GetComponent<UISprite>().spriteName = "moregames_" + languageCode;
+		GameObject.Find("btn_noads").GetComponent<UISprite>().spriteName = "noads_" + languageCode;
+		GameObject.Find("restore_cover").GetComponent<UISprite>().spriteName = "restore_" + language;
+		GameObject.Find("settings_bg").GetComponent<UISprite>().spriteName = "settings_" + language + "@sprite";
 	}
 
 	private void OnPurchaseFinished(CEvent e)
 	{
-		UM_PurchaseResult uM_PurchaseResult = e.data as UM_PurchaseResult;
-		if (uM_PurchaseResult.isSuccess)
+		UM_PurchaseResult result = e.data as UM_PurchaseResult;
+		if (result.isSuccess)
 		{
-			Debug.Log("Product " + uM_PurchaseResult.product.id + " purchase Success");
+			Debug.Log("Product " + result.product.id + " purchase Success");
 			this.m_MainManager.HideBanner();
 			this.m_MainManager.bPremium = true;
 			PlayerPrefs.SetInt("PREMIUM", 1);
@@ -239,20 +228,20 @@ public class GameScript : MonoBehaviour
 		}
 		else
 		{
-			Debug.Log("Product " + uM_PurchaseResult.product.id + " purchase Failed");
+			Debug.Log("Product " + result.product.id + " purchase Failed");
 		}
 	}
 
 	public void PurchaseNoAds()
 	{
-		UM_InAppPurchaseManager.OnPurchaseFlowFinishedAction += new Action<UM_PurchaseResult>(this.OnPurchaseFlowFinishedAction);
+		UM_InAppPurchaseManager.OnPurchaseFlowFinishedAction += this.OnPurchaseFlowFinishedAction;
 		SA_Singleton<UM_InAppPurchaseManager>.instance.Purchase(NOADS_PRODUCT_ID);
 	}
 
 	private void OnConnectFinished(CEvent e)
 	{
-		UM_BillingConnectionResult uM_BillingConnectionResult = e.data as UM_BillingConnectionResult;
-		if (uM_BillingConnectionResult.isSuccess)
+		UM_BillingConnectionResult result = e.data as UM_BillingConnectionResult;
+		if (result.isSuccess)
 		{
 			Debug.Log("Billing init Success");
 		}
