@@ -1,5 +1,4 @@
 using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
 public class LoadingScript : MonoBehaviour
@@ -17,6 +16,5 @@ public class LoadingScript : MonoBehaviour
 			Debug.Log("Loading progress: " + async.progress);
 		}
 		Debug.Log("Loading done");
-		yield break;
 	}
 }

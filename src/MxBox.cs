@@ -44,7 +44,7 @@ public class MxBox : MonoBehaviour
 				if( m_MainManager.m_SoundSource ) {
 					if( m_MainManager.bCatSound == false ) {
 						// The integer overload excludes the upper bound, so this gives 0 or 1.
-						int iRand = Random.Range( (int)0 ,(int)2 ) ;
+						int iRand = Random.Range( 0 ,2 ) ;
 						if( iRand == 0 ) {
 							m_MainManager.m_SoundSource.PlayOneShot( m_MainManager.m_CatSound2  );
 						} else if( iRand == 1 ) {

@@ -58,8 +58,8 @@ public class MxCloud : MonoBehaviour
 	{
 		// The integer overload gives a whole x from 10 to 19. y is chosen within -3 to +5 of the
 		// camera.
-		float x = Random.Range( (int)10 ,(int)20) ;
-		float y = Random.Range( (float)Camera.main.transform.position.y - 3.0f ,(float)Camera.main.transform.position.y+5.0f ) ;
+		float x = Random.Range( 10 ,20) ;
+		float y = Random.Range( Camera.main.transform.position.y - 3.0f ,Camera.main.transform.position.y+5.0f ) ;
 		
 		// The value is 1 to 3. Smaller clouds move slower, are dimmer and are drawn further back,
 		// which gives parallax.
@@ -87,7 +87,7 @@ public class MxCloud : MonoBehaviour
 				spRenderer.sortingOrder = -6 ;
 			}
 		}
-		transform.localScale = new Vector3( scale/1f ,scale/1f ,scale/1f ) ;				
+		transform.localScale = new Vector3( scale ,scale ,scale ) ;				
 		
 		vecMove = transform.position ;
 		vecMove.x = x ;

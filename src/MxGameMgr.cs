@@ -288,7 +288,7 @@ public class MxGameMgr : MonoBehaviour
 
 		if( _bestScore < _min ) _bestScore = _min ;
 
-		m_swingSpeedUnit = (SWING_SPEED_END - SWING_SPEED_START ) / (float)_bestScore ;
+		m_swingSpeedUnit = (SWING_SPEED_END - SWING_SPEED_START ) / _bestScore ;
 
 		m_count = 0 ;
 		MxUIMgr.GetInstance().SetScore( m_count ) ;
@@ -476,7 +476,7 @@ public class MxGameMgr : MonoBehaviour
 		// The check comes before the add, so speed can pass the end value once. For example, 9.9 +
 		// 0.1 + 10 * 0.1 = 11.0.
 		if( m_swingSpeed <= SWING_SPEED_END ) {
-			m_swingSpeed += m_swingSpeedUnit + (float)m_count * 0.1f ;
+			m_swingSpeed += m_swingSpeedUnit + m_count * 0.1f ;
 		}
 
 		//swing 크기는 박스생성 되는 위치에 따라 변함.
@@ -541,7 +541,7 @@ public class MxGameMgr : MonoBehaviour
 	private void Kinematic()
 	{
 		// Pieces far below the newest one are frozen and stay frozen until the round ends.
-		float stopBox = (float)(m_count - m_bestScore/2) * STOP_BOX_LEVEL ;
+		float stopBox = (m_count - m_bestScore/2) * STOP_BOX_LEVEL ;
 
 		if( stopBox < 0.0f ) {
 			stopBox = 0.0f ;
