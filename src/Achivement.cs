@@ -21,16 +21,16 @@ public class Achivement : MonoBehaviour
 	public GameObject alramImageOut;
 	public GameObject scrollBox;
 	private AnimatedAlpha popUpAlpha;
-	private AnimatedAlpha panneAlpha;
+	private AnimatedAlpha panelAlpha;
 	/// <summary>
 	/// Counts the two items down to zero, each at its first tap.
 	/// </summary>
-	private int alramTime = 2; //アイコンを消す
+	private int alarmCount = 2; //アイコンを消す
 	
 	private void Update()
 	{
 		popUpAlpha = Popup.GetComponent<AnimatedAlpha> ();
-		panneAlpha = onoffPaner.GetComponent<AnimatedAlpha> ();
+		panelAlpha = onoffPaner.GetComponent<AnimatedAlpha> ();
 		//ボタンを押したとき
 				if(Input.GetMouseButtonDown(0))
 				{
@@ -44,7 +44,7 @@ public class Achivement : MonoBehaviour
 						
 								// A repeat tap on the same item does not count.
 								if(heartNormal.activeSelf)
-									alramTime--;
+									alarmCount--;
 								heartNormal.SetActive(false);
 								heartDim.SetActive(true);
 					            progress_02.SetActive(false);
@@ -55,7 +55,7 @@ public class Achivement : MonoBehaviour
 				
 					            Debug.Log("coins");
 								if(coinsNormal.activeSelf)
-									alramTime--;
+									alarmCount--;
 								conisDim.SetActive(true);
 								coinsNormal.SetActive(false);
 								progress_03.SetActive(false);
@@ -64,7 +64,7 @@ public class Achivement : MonoBehaviour
 							else if (hit.collider.gameObject.name.Contains("Btn_back"))
 							{
 								scrollBox.SetActive(false);
-                                HOTween.To(panneAlpha, 
+                                HOTween.To(panelAlpha, 
 									1.0f,
 										new TweenParms().Prop("alpha", 1.0f)
 										.Ease(EaseType.EaseInOutCubic));
@@ -90,7 +90,7 @@ public class Achivement : MonoBehaviour
 										new TweenParms().Prop("alpha", 1.0f)
 										.Ease(EaseType.EaseInOutCubic));
 			
-								HOTween.To(panneAlpha, 
+								HOTween.To(panelAlpha, 
 									0.6f,
 										new TweenParms().Prop("alpha", 0.0f)
 										.Ease(EaseType.EaseInOutCubic));			
@@ -98,10 +98,10 @@ public class Achivement : MonoBehaviour
 						}
 
 					// At zero each later tap destroys the alarm object again, which is then gone already.
-					if (alramTime == 1)
+					if (alarmCount == 1)
 					{
 						alramImageOut.GetComponent<UISprite>().spriteName = "achivement_alram_01@sprite";
-					}else if(alramTime == 0)
+					}else if(alarmCount == 0)
 						{
 							DestroyObject (alramImageOut);
 					}

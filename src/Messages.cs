@@ -22,16 +22,16 @@ public class Messages : MonoBehaviour
 	public GameObject scrollBox;
 
 	private AnimatedAlpha popUpAlpha;
-	private AnimatedAlpha panneAlpha;
+	private AnimatedAlpha panelAlpha;
 	
 	/// <summary>
 	/// Counts the two messages down to zero, each at its first tap.
 	/// </summary>
-	private int alramTime = 2;
+	private int alarmCount = 2;
 	private void Update()
 	{
 		popUpAlpha = Popup.GetComponent<AnimatedAlpha> ();
-		panneAlpha = onoffPaner.GetComponent<AnimatedAlpha> ();
+		panelAlpha = onoffPaner.GetComponent<AnimatedAlpha> ();
 		if(Input.GetMouseButtonDown(0))
 		{
 		Vector3 touchPosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
@@ -44,7 +44,7 @@ public class Messages : MonoBehaviour
 						
 					// A repeat tap on the same message does not count.
 					if(heartNormal.activeSelf)
-						alramTime--;
+						alarmCount--;
 					heartNormal.SetActive(false);
 					heartDim.SetActive(true);
 					list01Normal.SetActive(false);
@@ -53,7 +53,7 @@ public class Messages : MonoBehaviour
 					if (hit.collider.gameObject.name.Contains("conis_normal"))
 					{
 							if(coinsNormal.activeSelf)
-								alramTime--;
+								alarmCount--;
 							conisDim.SetActive(true);
 							coinsNormal.SetActive(false);
 							list02Dim.SetActive(true);
@@ -63,7 +63,7 @@ public class Messages : MonoBehaviour
 						if (hit.collider.gameObject.name.Contains("button_back"))
 						{
 								scrollBox.SetActive(false);
-								HOTween.To(panneAlpha, 
+								HOTween.To(panelAlpha, 
 									1.0f,
 										new TweenParms().Prop("alpha", 1.0f)
 										.Ease(EaseType.EaseInOutCubic));
@@ -89,7 +89,7 @@ public class Messages : MonoBehaviour
 											new TweenParms().Prop("alpha", 1.0f)
 											.Ease(EaseType.EaseInOutCubic));
 	
-									HOTween.To(panneAlpha, 
+									HOTween.To(panelAlpha, 
 										0.6f,
 											new TweenParms().Prop("alpha", 0.0f)
 											.Ease(EaseType.EaseInOutCubic));			
@@ -97,11 +97,11 @@ public class Messages : MonoBehaviour
 						}
 
 					// At zero each later tap destroys both alarm objects again, which are then gone already.
-					if (alramTime == 1)
+					if (alarmCount == 1)
 					{
 						alramImageIn.GetComponent<UISprite>().spriteName = "count_01@sprite";
 						alramImageOut.GetComponent<UISprite>().spriteName = "message_alram_01@sprite";
-					}else if(alramTime == 0)
+					}else if(alarmCount == 0)
 						{
 								DestroyObject (alramImageIn);
 						DestroyObject (alramImageOut);

@@ -47,14 +47,14 @@ public class MxCloud : MonoBehaviour
 	{
 		// Once past x -10 the cloud wraps to the right.
 		if( transform.position.x < -10f) {
-			ReSpwan();
+			Respawn();
 		}
 	}
 
 	//==============================================
 	// 
 	//==============================================
-	void ReSpwan()
+	void Respawn()
 	{
 		// The integer overload gives a whole x from 10 to 19. y is chosen within -3 to +5 of the
 		// camera.

@@ -195,7 +195,7 @@ public class MxGameMgr : MonoBehaviour
 	{
 		m_gameMode = gameMode ;
 		if( gameMode == GameMode.GM_READY ) {
-			MxUtils.EndableObject( line ,false ) ;
+			MxUtils.EnableObject( line ,false ) ;
 			// Play count rises only at round end, so the first-run screen shows until one round
 			// finishes.
 			if( MxOptionMgr.GetInstance().GetPlayCount() < 1 ) {
@@ -207,9 +207,9 @@ public class MxGameMgr : MonoBehaviour
 			FlyBox() ;
 		} else if( gameMode == GameMode.GM_PLAY ) {
 			if( m_isSkillLine ) {
-				MxUtils.EndableObject( line ,true ) ;
+				MxUtils.EnableObject( line ,true ) ;
 			} else {
-				MxUtils.EndableObject( line ,false ) ;
+				MxUtils.EnableObject( line ,false ) ;
 			}
 			// ClearStage nulls lastBox, so MakeBox spawns at m_vecCreateBox rather than above the
 			// tower.
@@ -240,7 +240,7 @@ public class MxGameMgr : MonoBehaviour
 				}
 			}
 
-			MxUtils.EndableObject( line ,false ) ;
+			MxUtils.EnableObject( line ,false ) ;
 			// Unlocks are only ever set here, never cleared.
 			if( m_count >= OPEN_PAPERBOX ) {
 				MxOptionMgr.GetInstance().SetPaperBox( true ) ;
@@ -702,7 +702,7 @@ public class MxGameMgr : MonoBehaviour
 	public void SkillLine()
 	{
 		m_isSkillLine = !m_isSkillLine ;
-		MxUtils.EndableObject( line ,m_isSkillLine ) ;
+		MxUtils.EnableObject( line ,m_isSkillLine ) ;
 	}
 
 	//==============================================

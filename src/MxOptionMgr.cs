@@ -6,18 +6,18 @@ using UnityEngine;
 /// </summary>
 public class MxOptionMgr 
 {
-	private static MxOptionMgr s_nstance ;
+	private static MxOptionMgr s_instance ;
 
 	//==============================================
 	//
 	//==============================================
 	public static MxOptionMgr GetInstance()
 	{
-		if( s_nstance == null ) {
-			s_nstance = new MxOptionMgr() ;
+		if( s_instance == null ) {
+			s_instance = new MxOptionMgr() ;
 		}
 
-		return s_nstance ;
+		return s_instance ;
 	}
 
 	//==============================================

@@ -5,7 +5,7 @@ public class MxUtils
 	//==============================================
 	// 
 	//==============================================
-	public static void EndableObject( Transform trans ,bool enable )
+	public static void EnableObject( Transform trans ,bool enable )
 	{
 		trans.gameObject.SetActive( enable ) ;
 	}
