@@ -615,8 +615,8 @@ public class MxGameMgr : MonoBehaviour
 		// This frames the span from -2.8 to the swinging piece. For a top at 17, the center is 7.1
 		// and the zoom is 11.4 including a 1.5 margin. Short towers are captured in the current
 		// view.
-		vecMove.y = (-2.8f + lastBox.transform.position.y  )/2.0f ;
-		zoom = ((2.8f + lastBox.transform.position.y  )/2.0f) + 1.5f;
+		vecMove.y = (min + max  )/2.0f ;
+		zoom = ((max - min  )/2.0f) + 1.5f;
 
 
 		if( zoom > ZOOM_MIN ) {
@@ -637,8 +637,7 @@ public class MxGameMgr : MonoBehaviour
 			MxCamera.instance.ZoomCamera( zoomOld ,true ,10.0f ) ;			
 		}
 
-		MxUIMgr.GetInstance().ShowScreenShot()
-		;
+		MxUIMgr.GetInstance().ShowScreenShot() ;
 
 		MxUIMgr.GetInstance().ShowBestLine() ;
 		m_isScreenshot = false ;
