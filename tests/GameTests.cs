@@ -75,10 +75,10 @@ public class GameTests : IDisposable
 		return Math.Abs(Swinging.transform.position.x - x) * 60;
 	}
 
-	//==== One test a job
+	//==== What the player sees and does
 
 	[Fact]
-	public void J1_LoadingShowsItsSpriteThenLoadsTheGame()
+	public void LoadingShowsItsSpriteThenLoadsTheGame()
 	{
 		Program.Start(SystemLanguage.Turkish);
 		Assert.Equal("loading_Turkish", Find("loading").GetComponent<UISprite>().spriteName);
@@ -91,7 +91,7 @@ public class GameTests : IDisposable
 	[InlineData(SystemLanguage.English, "SCORE", "frame1", "AdMob banner 1 shown")]
 	[InlineData(SystemLanguage.Japanese, "SCORE", "frame1_japanese", "Nend NendAdBanner shown")]
 	[InlineData(SystemLanguage.Turkish, "SKOR", "frame1", "AdMob banner 1 shown")]
-	public void J2_GameStartsOnTheLocalizedReadyScreen(SystemLanguage language, string score, string frame, string banner)
+	public void GameStartsOnTheLocalizedReadyScreen(SystemLanguage language, string score, string frame, string banner)
 	{
 		Start(language);
 		Assert.Equal(0, Time.timeScale);
@@ -108,7 +108,7 @@ public class GameTests : IDisposable
 	}
 
 	[Fact]
-	public void J2_SavedSoundSettingsAndPremiumAreRead()
+	public void SavedSoundSettingsAndPremiumAreRead()
 	{
 		PlayerPrefs.SetInt("MUSIC", 0);
 		PlayerPrefs.SetInt("SOUND", 0);
@@ -123,7 +123,7 @@ public class GameTests : IDisposable
 	}
 
 	[Fact]
-	public void J3_StartingARoundShowsThePlayScreenAndSwingsAPiece()
+	public void StartingARoundShowsThePlayScreenAndSwingsAPiece()
 	{
 		Start();
 		Do("tap btn_start");
@@ -139,7 +139,7 @@ public class GameTests : IDisposable
 	}
 
 	[Fact]
-	public void J4_DroppedPiecesStackCountAndTheCameraFollows()
+	public void DroppedPiecesStackCountAndTheCameraFollows()
 	{
 		Start();
 		Do("tap btn_start");
@@ -168,7 +168,7 @@ public class GameTests : IDisposable
 	}
 
 	[Fact]
-	public void J5_ATapOnEitherHalfPushesTheFallingPieceTheOtherWay()
+	public void ATapOnEitherHalfPushesTheFallingPieceTheOtherWay()
 	{
 		Start();
 		Do("tap btn_start", "tap Core", "push left");
@@ -178,7 +178,7 @@ public class GameTests : IDisposable
 	}
 
 	[Fact]
-	public void J6_ARoundEndsWhenAPieceReachesTheWater()
+	public void ARoundEndsWhenAPieceReachesTheWater()
 	{
 		Start();
 		Do("tap btn_start");
@@ -203,7 +203,7 @@ public class GameTests : IDisposable
 	}
 
 	[Fact]
-	public void J6_TheNextRoundClearsTheEndPopupAndComparesWithTheNewBest()
+	public void TheNextRoundClearsTheEndPopupAndComparesWithTheNewBest()
 	{
 		Start();
 		Do("tap btn_start");
@@ -223,7 +223,7 @@ public class GameTests : IDisposable
 	}
 
 	[Fact]
-	public void J7_ACaptureFramesTheTowerAndShowsAPreviewUntilTheNextDrop()
+	public void ACaptureFramesTheTowerAndShowsAPreviewUntilTheNextDrop()
 	{
 		Start();
 		Do("tap btn_start");
@@ -249,7 +249,7 @@ public class GameTests : IDisposable
 	}
 
 	[Fact]
-	public void J8_TheGuideLineFollowsThePieceAndSlowResetsTheSwing()
+	public void TheGuideLineFollowsThePieceAndSlowResetsTheSwing()
 	{
 		Start();
 		Do("tap btn_start", "tap btn_line");
@@ -265,7 +265,7 @@ public class GameTests : IDisposable
 	}
 
 	[Fact]
-	public void J9_ThePieceTypeSetsTheLandMass()
+	public void ThePieceTypeSetsTheLandMass()
 	{
 		Start();
 		Do("tap btn_steel");
@@ -276,7 +276,7 @@ public class GameTests : IDisposable
 	}
 
 	[Fact]
-	public void J10_PauseFreezesTimeAfterTheFadeAndResumes()
+	public void PauseFreezesTimeAfterTheFadeAndResumes()
 	{
 		Start();
 		Do("tap btn_start", "tap pause", "wait 0.1");
@@ -298,7 +298,7 @@ public class GameTests : IDisposable
 	}
 
 	[Fact]
-	public void J11_TheSettingsPopupFadesInAndOut()
+	public void TheSettingsPopupFadesInAndOut()
 	{
 		Start();
 		Do("tap btn_start", "tap btn_settings", "wait 0.2");
@@ -312,7 +312,7 @@ public class GameTests : IDisposable
 	}
 
 	[Fact]
-	public void J12_TheAchievementPopupOpensCountsItsAlarmDownAndCloses()
+	public void TheAchievementPopupOpensCountsItsAlarmDownAndCloses()
 	{
 		Start();
 		Do("tap btn_home", "tap menu04_achivement", "wait 0.8");
@@ -339,7 +339,7 @@ public class GameTests : IDisposable
 	}
 
 	[Fact]
-	public void J13_TheMessagesPopupOpensCountsItsAlarmDownAndCloses()
+	public void TheMessagesPopupOpensCountsItsAlarmDownAndCloses()
 	{
 		Start();
 		Do("tap btn_home", "tap menu03_message", "wait 0.8");
@@ -359,7 +359,7 @@ public class GameTests : IDisposable
 	}
 
 	[Fact]
-	public void J14_TheMenuLoadsItsScenesAndTheWayHomeRestartsTime()
+	public void TheMenuLoadsItsScenesAndTheWayHomeRestartsTime()
 	{
 		Start();
 		Assert.Equal(0, Time.timeScale);
@@ -376,7 +376,7 @@ public class GameTests : IDisposable
 	}
 
 	[Fact]
-	public void J15_AnUnpaidPurchaseChangesNothing()
+	public void AnUnpaidPurchaseChangesNothing()
 	{
 		Start();
 		Do("tap btn_noads");
@@ -391,7 +391,7 @@ public class GameTests : IDisposable
 	}
 
 	[Fact]
-	public void J15_APaidPurchaseRemovesTheAdsForGood()
+	public void APaidPurchaseRemovesTheAdsForGood()
 	{
 		Start();
 		SA_Singleton<UM_InAppPurchaseManager>.instance.dispatch("on_purchase_flow_finished",
@@ -407,7 +407,7 @@ public class GameTests : IDisposable
 	}
 
 	[Fact]
-	public void J16_TheStoreConnectionIsLogged()
+	public void TheStoreConnectionIsLogged()
 	{
 		Start();
 		Assert.Equal(1, Count("Billing init Success"));
@@ -415,7 +415,7 @@ public class GameTests : IDisposable
 	}
 
 	[Fact]
-	public void J17_TheJapaneseEditionRotatesItsAdsRoundByRound()
+	public void TheJapaneseEditionRotatesItsAdsRoundByRound()
 	{
 		Start(SystemLanguage.Japanese);
 		Do("tap btn_start");
@@ -435,7 +435,7 @@ public class GameTests : IDisposable
 	}
 
 	[Fact]
-	public void J18_CloudsDriftLeftAndWrapToTheRight()
+	public void CloudsDriftLeftAndWrapToTheRight()
 	{
 		Start();
 		var cloud = Find("cloud1");
@@ -456,7 +456,7 @@ public class GameTests : IDisposable
 	}
 
 	[Fact]
-	public void J19_OptionsPersistAcrossARestartAndClearAllResetsThem()
+	public void OptionsPersistAcrossARestartAndClearAllResetsThem()
 	{
 		var options = MxOptionMgr.GetInstance();
 		options.SetPaperBox(true);
@@ -478,7 +478,7 @@ public class GameTests : IDisposable
 	}
 
 	[Fact]
-	public void J20_PiecesSoundOnceAndOnlyTheFirstSplashIsHeard()
+	public void PiecesSoundOnceAndOnlyTheFirstSplashIsHeard()
 	{
 		Start();
 		Do("tap btn_start");
@@ -494,7 +494,7 @@ public class GameTests : IDisposable
 	}
 
 	[Fact]
-	public void J20_ABalloonBouncesOnItsFirstContactOnly()
+	public void ABalloonBouncesOnItsFirstContactOnly()
 	{
 		Start();
 		Do("tap btn_start");
@@ -507,7 +507,7 @@ public class GameTests : IDisposable
 		Assert.Equal(0, balloon.GetComponent<Rigidbody2D>().velocity.y, 1);
 	}
 
-	//==== The rules the jobs rest on
+	//==== The rules underneath: bounds, rotations, saved values
 
 	[Theory]
 	[InlineData(1, 1, true)]
