@@ -408,11 +408,8 @@ public class MainManager : MonoBehaviour {
 
     private IEnumerator LoadNendInterstitialAd()
     {
-        string apiKey = string.Empty;
-        string spotId = string.Empty;
-
-        apiKey = NEND_ANDROID_FULL_AD_API_KEY;
-        spotId = NEND_ANDROID_FULL_AD_SPOT_ID;
+        string apiKey = NEND_ANDROID_FULL_AD_API_KEY;
+        string spotId = NEND_ANDROID_FULL_AD_SPOT_ID;
         // This defers Load until the coroutine resumes on a later frame, after the AdLoaded
         // handler is attached.
         yield return new WaitForSeconds(0f);
